@@ -1,9 +1,22 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Windows;
 
 namespace EvvoZa
 {
+	class ViewModel : INotifyPropertyChanged
+	{
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		protected void OnPropertyChanged(string strPropertyName)
+		{
+			PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new PropertyChangedEventArgs(strPropertyName));
+		}
+	}
+
 	class DataViewModel : ViewModel
 	{
 		bool m_bProcessing = false;

@@ -1,0 +1,10 @@
+namespace EvvoZa
+{
+	public partial class MainWindow
+	{
+		public MainWindow()
+		{
+			InitializeComponent();
+		}
+	}
+}
